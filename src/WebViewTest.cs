@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WebViewTest : MonoBehaviour {
+	public WebViewTest(){}
+	// Use this for initialization
+	void Start () {
+	    
+	}
+	void OnGUI()
+	{
+	    // OnGUI runs on every GUI event, so the back button is drawn each pass.
+	    KitchenSink.OnGUIBack();
+	}
+}
