@@ -284,7 +284,7 @@ public class BitController : MonoBehaviour {
         yield return new WaitForSeconds(3f);
 
         freezeSprite.SetActive(false);
-        if (GameController.instance.gameState != GameController.GameState.PauseMenu)
+        if (GameController.instance.gameState != GameController.GameState.GamePaused)
         {
             UnpauseBit();
         }

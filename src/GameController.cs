@@ -241,6 +241,7 @@ public class GameController : MonoBehaviour
         }
 
         startLevelText.text = level.ToString();
+        Social.localUser.Authenticate(ProcessAuthentication);
         titleScreen.transform.position = zeroPosition;
         gameState = GameState.Inactive;
         screenState = ScreenState.TitleActive;
@@ -704,8 +705,8 @@ public class GameController : MonoBehaviour
 		
     void OnApplicationPause(bool pauseStatus)
     {
-        // && binds tighter than ||, so the countdown state pauses even when pauseStatus is false.
-        if (pauseStatus && gameState == GameState.GameActive || gameState == GameState.GameResumeCountDown)
+        // Only the app being paused pauses the game, in play or during a countdown.
+        if (pauseStatus && (gameState == GameState.GameActive || gameState == GameState.GameResumeCountDown))
         {
             gameState = GameState.GamePaused;
             previousScreenState = screenState;
@@ -1300,7 +1301,8 @@ public class GameController : MonoBehaviour
         Inactive,
         GameActive,
         GamePaused,
-        GameResumeCountDown
+        GameResumeCountDown,
+        PrePlay
     }
 
     public enum ScreenState

@@ -12,10 +12,10 @@ public class MineWalls : MonoBehaviour {
 		_spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
 		_collider		= gameObject.GetComponent<BoxCollider2D>();
 
-		// Integer division: 255 / 255 = 1, and 25 / 255 = 0. The defaults give (1 − 0) / 5 = 0.2
-		// darkening per hit.
-		float firstDivider = startColorLevel / 255;
-		float secondDivider = lastColorLevel / startColorLevel;
+		// Float division: 255 / 255 = 1, and 25 / 255 = 0.098. The defaults give (1 − 0.098) / 5 =
+		// 0.18 darkening per hit, so the last hit leaves the colour at lastColorLevel / 255.
+		float firstDivider = startColorLevel / 255f;
+		float secondDivider = lastColorLevel / 255f;
 		float temp  = (firstDivider - secondDivider) / hitStrength;
 		colorStepDown = temp;
 	}

@@ -47,10 +47,10 @@ public class SocialSheet : MonoBehaviour {
 	}
 
 	public void TwitterPost (string message) {
-
+		SocialXT.Post (SocialXT.Twitter, message, _logo, shareURL);
 	}
 	public void FacebookPost (string message) {
-
+		SocialXT.Post (SocialXT.Facebook, message, _logo, shareURL);
 	}
 
 }
