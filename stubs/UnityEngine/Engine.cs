@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame;
 
         public static IEnumerable<GameObject> AllObjects()
@@ -155,7 +155,7 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string name)
         {
-            string key = type.FullName + "." + name;
+            var key = (type, name);
             MethodInfo method;
             if (!methods.TryGetValue(key, out method))
             {
