@@ -1,6 +1,7 @@
 // Plays the engine's part at run time: reads one command a line, feeds touches, keys, contacts
 // and app pauses to the scene, steps frames of 1/60 s, and tells what the screen shows.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -32,6 +33,13 @@ public class CommandDriver
             return;
         }
         string argument = words.Length > 1 ? words[1] : null;
+        float seconds = 0;
+        if (argument == null ? "tap hold key wait hit leave".Split(' ').Contains(words[0])
+            : words[0] == "wait" && !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+        {
+            Console.WriteLine("Usage: tap NAME, hold NAME, key KEY, wait SECONDS, hit A B, leave A B");
+            return;
+        }
         switch (words[0])
         {
             case "tap":
@@ -55,7 +63,7 @@ public class CommandDriver
                 Engine.Step(Frame);
                 break;
             case "wait":
-                for (int i = (int)Math.Round(float.Parse(argument) / Frame); i > 0; i--)
+                for (int i = (int)Math.Round(seconds / Frame); i > 0; i--)
                 {
                     Engine.Step(Frame);
                 }
