@@ -24,7 +24,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public float pitch = 1;
-        public bool isPlaying;
 
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 
@@ -35,13 +34,11 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("Music plays: " + (clip ? clip.name : "none"));
         }
 
         public void Stop()
         {
-            isPlaying = false;
             Console.WriteLine("Music stops: " + (clip ? clip.name : "none"));
         }
     }
@@ -49,7 +46,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
-        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public readonly List<string> triggers = new List<string>();
 
         public static int StringToHash(string name)
