@@ -173,7 +173,7 @@ public static class SceneBuilder
             lives.life[i] = Sprite("LifeIcon", hud, -1.4f + i * 0.2f, -2.2f);
         }
         Button("Pause", hud, 1.3f, -2.2f, 0, controllerObject, "PauseGame");
-        var fader = Sprite("FadingSprite", hud, 0, -1.9f).AddComponent<SpriteFader>();
+        Sprite("FadingSprite", hud, 0, -1.9f).AddComponent<SpriteFader>();
         var touchArea = Box("GameTouchArea", hud, 0, 0, 5);
         touchArea.tag = "GameTouchArea";
         touchArea.GetComponent<BoxCollider>().size = new Vector3(3.2f, 4.8f, 1);
