@@ -101,7 +101,7 @@ public class CommandDriver
         return Engine.AllObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
     }
 
-    static bool InView(Vector3 pixel)
+    public static bool InView(Vector3 pixel)
     {
         Camera camera = Camera.main;
         return pixel.x >= 0 && pixel.x <= camera.pixelWidth && pixel.y >= 0 && pixel.y <= camera.pixelHeight;
@@ -155,7 +155,7 @@ public class CommandDriver
         }
     }
 
-    static Collider2D EnabledCollider(string name)
+    public static Collider2D EnabledCollider(string name)
     {
         return Engine.AllObjects()
             .Where(go => go.name == name && go.activeInHierarchy)
@@ -187,8 +187,7 @@ public class CommandDriver
 
     static void Show(string name)
     {
-        GameObject go = Engine.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy)
-            ?? Engine.AllObjects().FirstOrDefault(o => o.name == name);
+        GameObject go = Named(name) ?? Engine.AllObjects().FirstOrDefault(o => o.name == name);
         if (go == null)
         {
             Console.WriteLine("No object named " + name);

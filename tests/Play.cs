@@ -2,7 +2,6 @@
 // keeps what it printed.
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -82,7 +81,7 @@ public sealed class Play : IDisposable
 
     public static bool Hittable(string name)
     {
-        return Engine.AllObjects().Any(go => go.name == name && go.activeInHierarchy && go.GetComponent<Collider2D>().enabled);
+        return CommandDriver.EnabledCollider(name) != null;
     }
 
     public static T Get<T>(string name)
@@ -104,7 +103,7 @@ public sealed class Play : IDisposable
     public static bool Visible(string name)
     {
         GameObject go = CommandDriver.Named(name);
-        return go != null && System.Math.Abs(go.transform.position.x) < 1.6f && System.Math.Abs(go.transform.position.y) < 2.4f;
+        return go != null && CommandDriver.InView(Camera.main.WorldToScreenPoint(go.transform.position));
     }
 
     public static object Field(object target, string name)

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -62,7 +61,7 @@ public class PlayTests
         {
             play.StartFirstGame().Do("hit BadBit(Clone) BorderTop");
             Assert.Equal(0, Play.Game.NumberOfBits);
-            Assert.False(Play.Get<BoxCollider2D>("BadBit(Clone)") != null && Play.Hittable("BadBit(Clone)"));
+            Assert.False(Play.Hittable("BadBit(Clone)"));
             play.Do("wait 5.2");
             Assert.Equal("4 Bits", Play.Text("BitsText"));
             Assert.Equal(3, BitsManager.instance.allBits.Count);
@@ -98,7 +97,7 @@ public class PlayTests
         using (var play = new Play())
         {
             play.StartFirstGame().ClearRound().Do("hit GoodBit BorderTop");
-            Assert.Equal(4, play.Show().Split('\n').Single(line => line.StartsWith("Sprites")).Split("LifeIcon x")[1][0] - '0');
+            Assert.Equal(4, play.Show().Split("LifeIcon x")[1][0] - '0');
             play.Do("wait 1.4");
             Assert.False(Play.Visible("TryAgain"));
             play.Do("wait 0.2");
