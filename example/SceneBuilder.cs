@@ -82,9 +82,9 @@ public static class SceneBuilder
         // Shop
         var shop = Screen("ShopScreen", scene, -2.5f);
         game.shoppingScreen = shop;
-        Upgrade("AccelUpgrade", shop, 1.5f, controllerObject, "IncreaseAccelCountdown", false, new[] { 5, 10, 20, 40 }, new[] { 10, 12, 14, 16, 18 });
-        Upgrade("LivesUpgrade", shop, 0.8f, controllerObject, "UpgradeLivesPowerup", false, new[] { 5, 10, 20, 40 }, new[] { 1, 2, 3, 4, 5 });
-        Upgrade("CutterUpgrade", shop, 0.1f, controllerObject, "UpgradeBitCutterPowerup", false, new[] { 5, 10, 20, 40 }, new[] { 25, 30, 35, 40, 50 });
+        Upgrade("AccelUpgrade", shop, 1.5f, controllerObject, "IncreaseAccelCountdown", false, new[] { 5, 10, 20, 40, 80 }, new[] { 10, 12, 14, 16, 18 });
+        Upgrade("LivesUpgrade", shop, 0.8f, controllerObject, "UpgradeLivesPowerup", false, new[] { 5, 10, 20, 40, 80 }, new[] { 1, 2, 3, 4, 5 });
+        Upgrade("CutterUpgrade", shop, 0.1f, controllerObject, "UpgradeBitCutterPowerup", false, new[] { 5, 10, 20, 40, 80 }, new[] { 25, 30, 35, 40, 50 });
         Upgrade("SkipPack", shop, -0.6f, controllerObject, "IncreaseSkipCountBy", true, new[] { 10 }, new[] { 1 });
         var coinPack = Box("CoinPack", shop, 0, -1.3f, -3);
         coinPack.AddComponent<AudioSource>();
@@ -366,6 +366,7 @@ public static class SceneBuilder
         life.acceptButtonText = Text("AcceptText", gift.Prizes[1].transform.GetChild(1).gameObject, 0, 0);
         life.declineButtonText = Text("DeclineText", gift.Prizes[1].transform.GetChild(2).gameObject, 0, 0);
         AcceptButton(gift.Prizes[3].transform.GetChild(1).gameObject, go, "EmptyAcceptGift", 0);
+        AcceptButton(gift.Prizes[5].transform.GetChild(1).gameObject, go, "EmptyAcceptGift", 0);
         foreach (GameObject prize in gift.Prizes)
         {
             prize.SetActive(false);

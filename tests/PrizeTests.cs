@@ -97,6 +97,7 @@ public class PrizeTests
 
             Open(play, 5);
             play.Do("tap AcceptGift");
+            Assert.False(Play.Active("SkipPrize"));
             Assert.True(Play.Visible("Next"));
             Assert.Equal("You made it to level 2", Play.Text("NextLevelText"));
         }

@@ -32,7 +32,9 @@ public class ShopTests
             Assert.Equal("N/A", Play.Text("AccelUpgradeCost"));
             Assert.Equal(18f, Play.Game.timerTime);
             Assert.Equal("130", Play.Text("CoinsText"));
+            play.Take();
             play.Do("tap AccelUpgrade");
+            Assert.DoesNotContain("Error", play.Take());
             Assert.Equal("130", Play.Text("CoinsText"));
 
             play.Do("tap LivesUpgrade", "tap CutterUpgrade");
