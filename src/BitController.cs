@@ -369,13 +369,15 @@ public class BitController : MonoBehaviour {
             yield return null;
         }
 
-        unbreakable = false;
-        unbreakableSprite.SetActive(false);
+        // A permanent shield granted meanwhile outlasts the timed one.
+        unbreakable = permanentUnbreakable;
+        unbreakableSprite.SetActive(permanentUnbreakable);
         unbreakableDuration = 0f;
     }
 
     /// <summary>
-    /// Permanent shield: no countdown runs and later timed shields are ignored.
+    /// Permanent shield: no countdown runs, later timed shields are ignored and one still running
+    /// ends without lowering it.
     /// </summary>
     public void PermanentUnbreakable()
     {

@@ -63,7 +63,6 @@ public class BitsManager : MonoBehaviour {
         new Vector2(-0.4f, -0.6f),
         new Vector2(-0.6f, -0.6f),
         new Vector2(-0.6f, -0.4f),
-        new Vector2(-0.6f, -0.4f),
         new Vector2(-0.6f, -0.2f),
         new Vector2(-0.6f, 0f),
         new Vector2(-0.6f, 0.2f),
@@ -82,7 +81,8 @@ public class BitsManager : MonoBehaviour {
         new Vector2(0.8f, 0.2f),
         new Vector2(0.8f, 0f),
         new Vector2(0.8f, -0.2f),
-        new Vector2(0.8f, -0.4f)
+        new Vector2(0.8f, -0.4f),
+        new Vector2(0.8f, -0.6f)
     };
 
     void Awake()

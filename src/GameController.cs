@@ -630,9 +630,10 @@ public class GameController : MonoBehaviour
         screenState = ScreenState.GameScreen;
         LivesManager.instance.ResetLives();
         lives = 5;
-        // The rate prompt appears after 10, 20, 30 and so on failed levels. The scheduler is
-        // persisted, but numberOfFailedLevels starts at 1 each session.
-        if (numberOfFailedLevels > (10 * rateScreenScheduler))
+        // The rate prompt appears after 10, 20, 30 and so on failed levels, until the player rates
+        // or declines. The scheduler is persisted, but numberOfFailedLevels starts at 1 each
+        // session.
+        if (canShowRateScreen == 1 && numberOfFailedLevels > (10 * rateScreenScheduler))
         {
             rateScreenScheduler++;
             PlayerPrefs.SetInt("rateScreenScheduler", rateScreenScheduler);
@@ -692,6 +693,11 @@ public class GameController : MonoBehaviour
         while (counter < 3)
         {
             counter = Time.realtimeSinceStartup - realTime; 
+            yield return null;
+        }
+        // A pause during the launch holds it until the resume countdown has run.
+        while (gameState == GameState.GamePaused || gameState == GameState.GameResumeCountDown)
+        {
             yield return null;
         }
 
@@ -856,8 +862,8 @@ public class GameController : MonoBehaviour
             if (AudioSetting == 1)
             {
                 audio.PlayOneShot(fail2Sound, 1);
-                SetBackgroundMusic(nextLevelNumberOfBits);
             }
+            SetBackgroundMusic(nextLevelNumberOfBits);
         }
         else
         {

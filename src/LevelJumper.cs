@@ -66,11 +66,13 @@ public class LevelJumper : MonoBehaviour {
 		}
 
 		if (levelCode != string.Empty) {
-			// Only digits are appended. A code beyond int range makes int.Parse throw before
-			// levelCode is cleared.
-			int newLevel = int.Parse(levelCode);
-			GameController.instance.level = newLevel;
-			StartCoroutine(GameController.instance.StartLevel ());
+			// Only digits are appended. A code beyond int range jumps nowhere; the code is cleared
+			// either way.
+			int newLevel;
+			if (int.TryParse(levelCode, out newLevel)) {
+				GameController.instance.level = newLevel;
+				StartCoroutine(GameController.instance.StartLevel ());
+			}
 			levelCode = string.Empty;
 		}
 	}

@@ -13,6 +13,8 @@ public class WindEffect : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		// A collider destroyed inside the zone gets no exit callback: drop it before reading it.
+		objects.RemoveAll(other => !other);
 		for(int i = 0; i < objects.Count; i++)
 		{
 			Rigidbody2D rigid = objects[i].attachedRigidbody;

@@ -65,6 +65,12 @@ public class PartsTests
             Assert.Equal("Bits", Play.Get<TrailRenderer>("GoodBit").sortingLayerName);
             Assert.Equal(1, Play.Get<TrailRenderer>("GoodBit").sortingOrder);
             Assert.Equal("Bits", Play.Get<Renderer>("GoodBit").sortingLayerName);
+
+            // The platform manager reads the flag of the platform it runs on, not Android's.
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            play.Do("relaunch");
+            Application.platform = RuntimePlatform.Android;
+            Assert.False(Play.Active("PlatformManager"));
         }
     }
 }

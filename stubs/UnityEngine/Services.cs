@@ -1,6 +1,6 @@
 // Stand-in for the game engine's services (UnityEngine): saved preferences kept in memory for the
-// process, the log, opening addresses, the resource registry the host fills, and the leaderboard
-// service, which is not here: it answers that no one signed in.
+// process, the log, the platform (an Android phone), opening addresses, the resource registry the
+// host fills, and the leaderboard service, which is not here: it answers that no one signed in.
 using System;
 using System.Collections.Generic;
 
@@ -25,7 +25,16 @@ namespace UnityEngine
 
     public static class Application
     {
+        // The host plays the phone the game is built for; a test may name another platform.
+        public static RuntimePlatform platform = RuntimePlatform.Android;
+
         public static void OpenURL(string url) { Console.WriteLine("Open URL: " + url); }
+    }
+
+    public enum RuntimePlatform
+    {
+        Android, IPhonePlayer, WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsWebPlayer, OSXWebPlayer,
+        MetroPlayerX86, MetroPlayerX64, MetroPlayerARM, WindowsEditor, OSXEditor
     }
 
     public static class Resources
