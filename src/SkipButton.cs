@@ -40,9 +40,8 @@ public class SkipButton : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (!isAssistButtonActive) {
-			// One tick is 100 ns, so 600,000,000 ticks are one minute. This gives whole local
-			// minutes.
-			long	now = (DateTime.Now.Ticks / 600000000);
+			// Whole local minutes since the DateTime epoch.
+			long	now = DateTime.Now.Ticks / TimeSpan.TicksPerMinute;
 			timeLeft = timerStop - now;
 			if (timeLeft > 0) {
                 buttonBackgroundSprite.color = buttonDisabledColor;
@@ -130,7 +129,7 @@ public class SkipButton : MonoBehaviour {
 
 	public void SetTimer () {
 		// PlayerPrefs stores only int, so the stop minute is cast and must fit in int.
-		timerStop = (int)(timeBetweenUsesInMinutes + (DateTime.Now.Ticks / 600000000));
+		timerStop = (int)(timeBetweenUsesInMinutes + (DateTime.Now.Ticks / TimeSpan.TicksPerMinute));
 		PlayerPrefs.SetInt ("skipTimerStop", (int)timerStop);
 		}
 
