@@ -123,9 +123,9 @@ public class BitsManager : MonoBehaviour {
     /// </summary>
     public void DestroyFiftyPercent()
     {
-        int matchingTilesLength = allBits.Count / 2;
+        int halfCount = allBits.Count / 2;
 
-        for (int i = 1; i < matchingTilesLength + 1; i++)
+        for (int i = 1; i < halfCount + 1; i++)
         {
             BitController _bitController = allBits[i].GetComponent<BitController>();
             _bitController.SelfDestruct();
@@ -140,10 +140,10 @@ public class BitsManager : MonoBehaviour {
     /// </summary>
     public void CutBits(int percent)
     {
-        float floatingPoint = percent * 0.01f;
-        int arrayLength = Mathf.CeilToInt(allBits.Count * floatingPoint);
-        Debug.Log("cutting bits by: " + percent + "% - All bits: " + allBits.Count + " - cut bits: " + arrayLength);
-        for (int i = 0; i < arrayLength; i++)
+        float fraction = percent * 0.01f;
+        int cutCount = Mathf.CeilToInt(allBits.Count * fraction);
+        Debug.Log("cutting bits by: " + percent + "% - All bits: " + allBits.Count + " - cut bits: " + cutCount);
+        for (int i = 0; i < cutCount; i++)
         {
             Debug.Log("Removing bit #" + i);
             // Always takes the head of the list and removes it, so the list shrinks as the loop

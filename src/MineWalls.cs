@@ -14,10 +14,9 @@ public class MineWalls : MonoBehaviour {
 
 		// Float division: 255 / 255 = 1, and 25 / 255 = 0.098. The defaults give (1 − 0.098) / 5 =
 		// 0.18 darkening per hit, so the last hit leaves the colour at lastColorLevel / 255.
-		float firstDivider = startColorLevel / 255f;
-		float secondDivider = lastColorLevel / 255f;
-		float temp  = (firstDivider - secondDivider) / hitStrength;
-		colorStepDown = temp;
+		float startBrightness = startColorLevel / 255f;
+		float lastBrightness = lastColorLevel / 255f;
+		colorStepDown = (startBrightness - lastBrightness) / hitStrength;
 	}
 
 	void OnCollisionEnter2D (Collision2D other) {
