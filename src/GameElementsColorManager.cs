@@ -10,7 +10,7 @@ public class GameElementsColorManager : MonoBehaviour {
 	public	bool	colorChangeLevelsActive;
     public Color[] color1;
 	public	Camera	myCamera;
-	private	int		index1;
+	private	int		colorIndex;
 	private	int		level = -1;
 	public	float	r;
 	public	float	g;
@@ -28,7 +28,7 @@ public class GameElementsColorManager : MonoBehaviour {
 	public void SetColor (int round) {
 		switch (round) {
 			case 2:
-				index1 = 0;
+				colorIndex = 0;
 				// Applies at most once per level, because level keeps the highest level already
 				// tinted.
 				if (colorChangeLevelsActive && level < GameController.instance.level) {
@@ -40,27 +40,27 @@ public class GameElementsColorManager : MonoBehaviour {
 				}
 				break;
 			case 4:
-				index1 = 1;
+				colorIndex = 1;
 				break;
 			case 8:
-				index1 = 2;
+				colorIndex = 2;
 				break;
 			case 16:
-				index1 = 3;
+				colorIndex = 3;
 				break;
 			case 32:
-				index1 = 4;
+				colorIndex = 4;
 				break;
 			case 64:
-				index1 = 5;
+				colorIndex = 5;
 				break;
             default:
-				index1 = 0;
+				colorIndex = 0;
 				break;
 		}
 		// When round colours are on, this replaces the level tint set above.
 		if (colorChangeRoundsActive) {
-			myCamera.backgroundColor = color1[index1];
+			myCamera.backgroundColor = color1[colorIndex];
 		}
 	}
 }

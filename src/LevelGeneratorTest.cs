@@ -21,23 +21,23 @@ public class LevelGeneratorTest : MonoBehaviour {
     /// defaults give 21 × 27 × 33 = 18711 combinations.
     /// </summary>
     IEnumerator CheckCombinations () {
-        int arg_level = currentLevel;
+        int level = currentLevel;
         maxCombinations = numberOfOuterWalls * numberOfInnerWalls * numberOfObstacles;
         // The whole loop runs within a single frame, since the only yield follows it.
         while (isUnique) {
-            string levelCodeString = CalculateLevel(arg_level);
-            Debug.Log("Level " + arg_level + ": " + levelCodeString);
+            string levelCodeString = CalculateLevel(level);
+            Debug.Log("Level " + level + ": " + levelCodeString);
             if (levelCode.Count > 0) {
                 for (int i = 0; i < levelCode.Count; i++) {
                     if (levelCode[i] == levelCodeString) {
                         isUnique = false;
-                        Debug.Log("Level " + arg_level + ": Is Duplicate.");
+                        Debug.Log("Level " + level + ": Is Duplicate.");
                     }
                 }
             } else {
                 levelCode.Add(levelCodeString);
             }
-            arg_level += 1;
+            level += 1;
         }
         yield return null;
 
@@ -47,15 +47,15 @@ public class LevelGeneratorTest : MonoBehaviour {
     /// Splits the level into obstacle, inner and outer wall indexes, with the obstacle changing
     /// fastest. Level 100 gives 100 % 33 = 1 and 100 / 33 = 3, which decodes to "0-3-1".
     /// </summary>
-    private	string		CalculateLevel(int arg_level) {
-		arg_level *= levelIncrement;
+    private	string		CalculateLevel(int level) {
+		level *= levelIncrement;
 		// A level exactly equal to maxCombinations is not wrapped, but the modulo steps still make
 		// it decode to "0-0-0".
-		if (arg_level > maxCombinations) {
-			arg_level %= maxCombinations;
+		if (level > maxCombinations) {
+			level %= maxCombinations;
 		}
-        int obstacleIndex = arg_level % numberOfObstacles;
-        int remaining = arg_level / numberOfObstacles;
+        int obstacleIndex = level % numberOfObstacles;
+        int remaining = level / numberOfObstacles;
         int innerWallIndex = remaining % numberOfInnerWalls;
         int outerRemaining = remaining / numberOfInnerWalls;
         int outerWallIndex = outerRemaining % numberOfOuterWalls;

@@ -13,12 +13,12 @@ public class Warp : MonoBehaviour {
 
 
 			// Only the first contact point is used.
-			ContactPoint2D ct = other.contacts[0];
+			ContactPoint2D contact = other.contacts[0];
 			
-			Vector2 otherLocation = gameObject.transform.position;
+			Vector2 warpPosition = gameObject.transform.position;
 			
 			// The logged offset is measured from this warp's centre.
-			Debug.Log(ct.point - otherLocation);
+			Debug.Log(contact.point - warpPosition);
 		}
 	}
 }
