@@ -27,11 +27,9 @@ public class GiftTarget : MonoBehaviour {
 
 		int random = Random.Range (0, 1000);
 		if (random < 900) {
-			Vector2	position = gameObject.transform.position;
 			float randomX = Random.Range (-xLimit, xLimit);
 			float randomY = Random.Range (-yLimit, yLimit);
-			position = new Vector2 (randomX, randomY);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector2 (randomX, randomY);
 			int randomPowerUp = Random.Range (0, 1000);
 			if (randomPowerUp < 700) {
 				// -1 marks the coin so the trigger handler can tell it apart from power-up slots.
@@ -45,11 +43,7 @@ public class GiftTarget : MonoBehaviour {
 				PowerUps[powerupIndex].SetActive (true);
 			}
 		} else {
-			Vector2	position = gameObject.transform.position;
-			float randomX = offscreen;
-			float randomY = position.y;
-			position = new Vector2 (randomX, randomY);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector2 (offscreen, gameObject.transform.position.y);
 		}
 	}
 
@@ -117,9 +111,7 @@ public class GiftTarget : MonoBehaviour {
 	/// Moves to (1000, 1000), away from any play position, and turns every pickup off.
 	/// </summary>
 	public void Hide () {
-		Vector2 position = gameObject.transform.position;
-		position = new Vector2 (offscreen, offscreen);
-		gameObject.transform.position = position;
+		gameObject.transform.position = new Vector2 (offscreen, offscreen);
 		ResetPowerUps ();
 	}
 }
