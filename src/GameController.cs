@@ -664,7 +664,7 @@ public class GameController : MonoBehaviour
         bitsText.text = nextLevelNumberOfBits + " Bits";
         levelText.text = "Level " + level;
         GameElementsColorManager.instance.SetColor(nextLevelNumberOfBits);
-        // One fewer than the round count is tracked, presumably because one bit is the good bit.
+        // One fewer than the round count is tracked: one bit is the good bit.
         // The setter runs here, so a round of 1 would start at 0 and immediately trigger
         // StartNextRound.
         NumberOfBits = (nextLevelNumberOfBits - 1);
@@ -1080,7 +1080,7 @@ public class GameController : MonoBehaviour
     // Social Sharing Options
     void ShareTwitter()
     {
-        SocialSheet.instance.TwitterPost(string.Format("I made it to level " + level + " on 64 Bits with a total score of " + totalScore + "! Beat that!! #64Bits - "));
+        SocialSheet.instance.TwitterPost("I made it to level " + level + " on 64 Bits with a total score of " + totalScore + "! Beat that!! #64Bits - ");
 
         // Analytics
         IDictionary<string, object> analyticsEvent = new Dictionary<string, object>();
@@ -1090,7 +1090,7 @@ public class GameController : MonoBehaviour
 
     void ShareFacebook()
     {
-        SocialSheet.instance.FacebookPost(string.Format("I made it to level " + level + " on 64 Bits with a total score of " + totalScore + "! Beat that!! #64Bits - "));
+        SocialSheet.instance.FacebookPost("I made it to level " + level + " on 64 Bits with a total score of " + totalScore + "! Beat that!! #64Bits - ");
 
         // Analytics
         IDictionary<string, object> analyticsEvent = new Dictionary<string, object>();
@@ -1243,13 +1243,13 @@ public class GameController : MonoBehaviour
     void InitializeSkipCount()
     {
         // Only 1 takes the singular form. Zero and other counts read as "N Skips Remaining".
-        if (GameController.instance.skipsAvailable == 1)
+        if (skipsAvailable == 1)
         {
             skipCountText.text = "1 Skip Remaining";
         }
         else
         {
-            skipCountText.text = GameController.instance.skipsAvailable + " Skips Remaining";
+            skipCountText.text = skipsAvailable + " Skips Remaining";
         }
     }
 
