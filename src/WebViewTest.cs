@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class WebViewTest : MonoBehaviour {
-	public WebViewTest(){}
 	// Use this for initialization
 	void Start () {
 	    
